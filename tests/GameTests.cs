@@ -33,6 +33,7 @@ public class GameTests
     [Fact]
     public void QuitButtonEndsTheProgram()
     {
+        Load(1);
         Assert.True(Program.Step("QuitGame"));
     }
 
@@ -148,7 +149,7 @@ public class GameTests
         var scroller = Engine.All<ScrollingBackground>()[0];
         scroller.Dir = dir;
         var (a, b) = (scroller.sprites[0].transform, scroller.sprites[1].transform);
-        (a.position, b.position) = (new(x * 19, y * 10.1f, 0), new(0, 0, 0));
+        (a.position, b.position) = (new(x * 19, y * 10.1f, 0), default);
         Program.Step("1");
         Assert.Equal(new(x * 0.02f - x * 20, y * 0.02f - y * 10, 0), a.position);
     }
