@@ -52,8 +52,7 @@ public class Player : MonoBehaviour
         if (dashing) {
             return;
         }
-        float velX = rb.velocity.x;
-        velX = Input.GetAxisRaw("Horizontal") * speed;
+        float velX = Input.GetAxisRaw("Horizontal") * speed;
         rb.velocity = new Vector2(velX, rb.velocity.y);
         anim.SetFloat("Velocity", velX);
     }
