@@ -33,9 +33,9 @@ public class GameManagerScript : MonoBehaviour
         TextObject.GetComponent<Text>().text = currentTimer.ToString();
         currentTimer -= Time.deltaTime;
         if (currentTimer <= 0) {
-            Color colors = Random.ColorHSV();
-            Background2.GetComponent<SpriteRenderer>().color = colors;
-            Background.GetComponent<SpriteRenderer>().color = colors;
+            Color color = Random.ColorHSV();
+            Background2.GetComponent<SpriteRenderer>().color = color;
+            Background.GetComponent<SpriteRenderer>().color = color;
             nails.GetComponent<Rigidbody2D>().gravityScale += .2f;
             print(nails.GetComponent<Rigidbody2D>().gravityScale);
             currentTimer = startTime;
